@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour
 			starscount = 0;
 			for(int i = 0;i<LevelList.Length;i++)
 			{
-				GameManager.instance.got_stars += LevelList[i].Rating;
+				GameManager.instance.got_stars += System.Math.Max(0,LevelList[i].Rating);
 				if(LevelList[i].Rating > 0)
 					GameManager.instance.level_completed++;
 				// The world counts as completed only when every one of its levels has 3 stars. An
@@ -764,6 +764,7 @@ public class GameManager : MonoBehaviour
 		// Shrinks the 3D camera into the preview frame of the level screen.
 		menuCamera.rect = new Rect(0.59F, 0.25F, 0.31f, 0.40f);
 		OnMenu_Loaded();
+		StartCoroutine(CountStars(got_stars));
 		// Reloads the same level as a preview, so the menu shows the level just left.
 		StartCoroutine(load_a_level(current_level_name,true));
 		inMenu = true;
@@ -899,6 +900,7 @@ public class GameManager : MonoBehaviour
 		}
 
 		load_data();
+		dontremindrating = ObscuredPrefs.GetInt("dontremind") == 1;
 		if(PawBlend)
 			PawBlend.gameObject.SetActive(true);
 		prepareboard(gridsize);
@@ -915,6 +917,7 @@ public class GameManager : MonoBehaviour
 			
 			RefreshStars();
 			last_got_stars = got_stars;
+			calc_starbar();
 			// Finishing 60 levels unlocks credits and the King Mice sticker.
 			if(level_completed>=60)
 			{
