@@ -346,8 +346,14 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		float _volume = 1F;
 		public AudioClip clip;
-		public float volume = 1F;
+
+		public float volume
+		{
+			get { return _volume; }
+			set { _volume = Mathf.Clamp01(value); }
+		}
 
 		public void Play()
 		{
