@@ -64,6 +64,7 @@ public static class Host
 				Input.axes["Horizontal"] = float.Parse(words[1]);
 				Input.axes["Vertical"] = float.Parse(words[2]);
 				Engine.Step(FrameTime);
+				Engine.Step(FrameTime);
 				break;
 			case "point":
 				pointer(words,1,null);

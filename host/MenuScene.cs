@@ -62,7 +62,9 @@ public static class MenuScene
 		game.mask = 1 << BoardLayer;
 		game.endless_placing = false;
 		game._swipeMode = false;
-		// Unity's serializer fills a serialized array of a serializable class.
+		// Unity's serializer gives a serialized string "" and fills a serialized array of a
+		// serializable class.
+		game.current_level_name = "";
 		for(int i = 0;i < game.board.Length;i++)
 			game.board[i] = new GameManager.MultidimensionalBoard();
 
