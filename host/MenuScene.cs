@@ -30,12 +30,12 @@ public static class MenuScene
 
 	static GameManager.aLevel level(string name, string scene)
 	{
-		GameManager.aLevel level = new GameManager.aLevel();
-		level.Name = name;
-		level.Scene = scene;
-		level.mySticker = new Sprite();
-		level.mySticker.name = "Sticker " + scene;
-		return level;
+		GameManager.aLevel entry = new GameManager.aLevel();
+		entry.Name = name;
+		entry.Scene = scene;
+		entry.mySticker = new Sprite();
+		entry.mySticker.name = "Sticker " + scene;
+		return entry;
 	}
 
 	public static GameManager Build()

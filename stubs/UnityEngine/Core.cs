@@ -421,7 +421,6 @@ namespace UnityEngine
 			routines.Clear();
 			doomed.Clear();
 			SceneManager.Reset();
-			Input.EndFrame();
 			Input.SetMouseButton(0, false);
 			Input.EndFrame();
 			Time.now = 0;
