@@ -295,7 +295,10 @@ public static class Host
 		return " lod=" + game.current_level_obj.GetComponent<LODGroup>().forcedLOD + " deko=" + game.current_level_obj.transform.Find("Deko").gameObject.activeSelf + " block=" + block.position;
 	}
 
-	static string cell(GameManager.PlacedObject placed)
+	/// <summary>
+	/// How show prints a board cell: "." empty, "#" blocked, "^ v < >" an arrow.
+	/// </summary>
+	public static string cell(GameManager.PlacedObject placed)
 	{
 		if(placed == null)
 			return ".";
