@@ -87,7 +87,7 @@ public class GameManager : MonoBehaviour
 				// empty LevelList also counts as completed.
 				if(LevelList[i].Rating >= 3)
 					scores++;
-				stars += LevelList[i].Rating;
+				stars += System.Math.Max(0,LevelList[i].Rating);
 				// Each level adds 3 to the possible maximum, so a world of 12 levels gives
 				// starscount 36.
 				starscount += 3;
@@ -1365,7 +1365,7 @@ public class GameManager : MonoBehaviour
 
 	void Update () 
 	{
-		level_cooldown -= Time.time;
+		level_cooldown -= Time.deltaTime;
 		control_music();
 		if(inMenu)
 		{
@@ -1808,7 +1808,7 @@ public class GameManager : MonoBehaviour
 				if(Advertisement.IsReady("video") || Advertisement.IsReady("rewardedVideo"))
 				{
 					// ads_shown alternates the placements: the plain video only when ads_shown is
-					// 0, otherwise the rewarded one, which resets ads_shown.
+					// 0, otherwise the rewarded one, after which ads_shown is 0 again.
 					if(Advertisement.IsReady("video") && ads_shown == 0)
 					{
 						Advertisement.Show("video");
@@ -1828,7 +1828,7 @@ public class GameManager : MonoBehaviour
 							_timeSinceLastAd = Time.timeSinceLevelLoad;
 							yield return new WaitForFixedUpdate();
 						}
-						ads_shown = 0;
+						ads_shown = -1;
 					}
 					else
 					{
