@@ -1350,10 +1350,10 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public Vector2 ToGrid2D(Vector2 pos)
 	{
-		Vector2 vector;
-		vector.x = Mathf.Floor (pos.x / grid) * grid;
-		vector.y = Mathf.Abs (Mathf.Floor (pos.y / grid) * grid + 1f);
-		return vector;
+		Vector2 cell;
+		cell.x = Mathf.Floor (pos.x / grid) * grid;
+		cell.y = Mathf.Abs (Mathf.Floor (pos.y / grid) * grid + 1f);
+		return cell;
 	}
 	/// <summary>
 	/// Snaps to the cell centre, so (2.3, y, -1.4) becomes (2.5, y, -1.5).
@@ -1540,7 +1540,7 @@ public class GameManager : MonoBehaviour
 				stars = 1;
 			// inGoal is set in the same frame, and the counters are zeroed in Show_Results, so
 			// this only fires once.
-			StartCoroutine(Show_Results(stars));;
+			StartCoroutine(Show_Results(stars));
 			Debug.Log("Level Done");
 		}
 		if(!current_cam)
@@ -2179,19 +2179,19 @@ public class GameManager : MonoBehaviour
 			// Yaw per direction: right 0, down 90, left 180, up 270.
 			if(Direction == arrowType.right)
 			{
-				temp_quat.eulerAngles = new Vector3(0,0+0,0);
+				temp_quat.eulerAngles = new Vector3(0,0,0);
 			}
 			if(Direction == arrowType.up)
 			{
-				temp_quat.eulerAngles = new Vector3(0,0+270,0);
+				temp_quat.eulerAngles = new Vector3(0,270,0);
 			}
 			if(Direction == arrowType.down)
 			{
-				temp_quat.eulerAngles = new Vector3(0,0+90,0);
+				temp_quat.eulerAngles = new Vector3(0,90,0);
 			}
 			if(Direction == arrowType.left)
 			{
-				temp_quat.eulerAngles = new Vector3(0,0+180,0);
+				temp_quat.eulerAngles = new Vector3(0,180,0);
 			}
 			if(Obj!=null)
 			{
