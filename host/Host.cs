@@ -12,7 +12,7 @@ using Google2u;
 
 /// <summary>
 /// Plays the engine's part for the game: builds the menu scene, runs frames at 50 a second of game
-/// time and turns the commands of shared/jobs.md, one a line, into input.
+/// time and turns the commands listed in README.md, one a line, into input.
 /// </summary>
 public static class Host
 {
